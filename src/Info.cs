@@ -1,0 +1,25 @@
+using System.Runtime.CompilerServices;
+using System.Web.Script.Serialization;
+
+public enum TypeBookingObject : int
+{
+    /// <summary>
+    /// Zero, so a default-initialised field reads as Unknown.
+    /// </summary>
+    Unknown = 0,
+    Workplace = 1,
+    WorkplaceDefault = 2,
+    WorkplaceComplementary = 3,
+    ParkingLot = 4,
+    Locker = 5,
+    Room = 6
+}
+
+public enum RestStateType : int
+{
+    /// <summary>
+    /// Zero, so an unset state reads as Good.
+    /// </summary>
+    Good = 0,
+    Error = 1
+}
