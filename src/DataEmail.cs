@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Core;
 using System.Net.Http;
-using Spire.Doc;
-using Spire.Doc.Documents;
 
 namespace OutlookAddIn2
 {

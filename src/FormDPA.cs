@@ -6,7 +6,6 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Tools.Outlook;
 using System.Web.Script.Serialization;
-using RenbetroPlugIn2;
 
 namespace OutlookAddIn2
 {

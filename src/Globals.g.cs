@@ -13,6 +13,8 @@ namespace OutlookAddIn2
         {
         }
         
+        private static ThisAddIn _ThisAddIn;
+        
         internal static ThisAddIn ThisAddIn
         {
             get

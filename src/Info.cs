@@ -23,3 +23,16 @@ public enum RestStateType : int
     Good = 0,
     Error = 1
 }
+
+public enum AppointmentActionType : int
+{
+    None = 0,
+    Show = 1,
+    Delete = 2
+}
+
+public enum ComponentWorkStatusType : int
+{
+    Free = 0,
+    Working = 1
+}

@@ -2662,6 +2662,92 @@ namespace OutlookAddIn2
 
 
         /// <summary>
+        /// Попытка обращения к Rest Api по адресу POST rest/outlookPluginGetBuildingsByTokenUUID
+        /// </summary>
+        /// <param name="successResponse">Объект в который может быть десериализован REST ответ в случае успех</param>
+        /// <param name="failResponse">Объект в который может быть десериализован REST ответ в случае если code=400</param>
+        /// <param name="response">Результат который приходит от сервера</param>
+        /// <param name="buildings">Офисы пользователя с часами бронирования и планами этажей</param>
+        public void GetOutlookPluginGetBuildingsByTokenUuid(ref PostGetSuccessResponse successResponse, ref PostFAILURERoot failResponse, ref string response, ref BuildingsRoot buildings)
+        {
+            //инициализация Url-адресса
+            var uri = new Uri(Settings.Default.defaultUrlServer + "rest/outlookPluginGetBuildingsByTokenUUID");
+            //содание запроса
+            HttpWebRequest request = new RequestHeader().NewRequest(uri, "POST");
+            //тело запроса
+            var bodyGetBuildingsByTokenUuid = new BodyGetBuildingsByTokenUuid()
+            {
+                tokenUUID = Settings.Default.defaultTokenUUID
+            };
+
+            // создаем Json
+            var jsonString = JsonConvert.SerializeObject(bodyGetBuildingsByTokenUuid);
+            request.ContentLength = jsonString.Length;
+            var data = Encoding.ASCII.GetBytes(jsonString);
+            try
+            {
+                var stream = request.GetRequestStream();
+                stream.Write(data, 0, data.Length);
+                stream.Close();
+
+                //получаем ответ REST сервера
+                var httpWebResponse = (HttpWebResponse)request.GetResponse();
+                var responseStream = httpWebResponse.GetResponseStream();
+                //если ответ не 200 значит произошла ошибка и мы ее выводим.
+                if (httpWebResponse.StatusCode != HttpStatusCode.OK)
+                    throw new WebException(((int)httpWebResponse.StatusCode).ToString());
+                //если потмо ответа пуст, то ошибка
+                if (responseStream == null)
+                    throw new WebException(HttpWebResponseGetResponseStreamIsnull);
+
+                //читаем ответ
+                var reader = new System.IO.StreamReader(responseStream);
+                response = reader.ReadToEnd();
+
+                // десериализовываем его
+                try
+                {
+                    var javaScriptSerializer = new JavaScriptSerializer();
+                    successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(response);
+                    buildings = javaScriptSerializer.Deserialize<BuildingsRoot>(response);
+                }
+                catch (Exception)
+                {
+                    throw new WebException(LocalizationTools.ErrorStringJsonDeserializeError);
+                }
+            }
+            catch (WebException webException)
+            {
+                response = webException.Message;
+                string errorString;
+                try
+                {
+                    //читаем тело ответа
+                    using (var streamReader = new System.IO.StreamReader(webException.Response.GetResponseStream()
+                                                                               ?? throw new InvalidOperationException()))
+                    {
+                        errorString = streamReader.ReadToEnd();
+                    }
+                }
+                catch
+                {
+                    failResponse = new PostFAILURERoot { RESULT_FAILURE = response };
+                    return;
+                }
+                //если REST ответ не перустый, значит скорее его сформировал НАШ сервер, так что выводим текст.
+                try
+                {
+                    var javaScriptSerializer = new JavaScriptSerializer();
+                    failResponse = javaScriptSerializer.Deserialize<PostFAILURERoot>(errorString);
+                }
+                catch
+                {
+                    failResponse = new PostFAILURERoot { RESULT_FAILURE = response };
+                }
+            }
+        }
+
+        /// <summary>
         /// Попытка обращения к Rest Api по адресу POST rest/outlookPluginGetTagsDictionaryData
         /// </summary>
         /// <param name="successResponse">Объект в который может быть десериализован REST ответ в случае успех</param>

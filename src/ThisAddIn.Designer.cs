@@ -4,6 +4,11 @@ namespace OutlookAddIn2
 	[global::System.Security.Permissions.PermissionSetAttribute(global::System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
 	public sealed partial class ThisAddIn : global::Microsoft.Office.Tools.Outlook.OutlookAddInBase
 	{
+		
+		internal Microsoft.Office.Tools.CustomTaskPaneCollection CustomTaskPanes;
+		private global::System.Object missing;
+		internal Microsoft.Office.Interop.Outlook.Application Application;
+		
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 		[global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
 		public ThisAddIn(global::Microsoft.Office.Tools.Outlook.Factory factory, global::System.IServiceProvider serviceProvider) : 
