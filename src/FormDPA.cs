@@ -25,9 +25,8 @@ namespace OutlookAddIn2
 			PostFAILURERoot failureResponse = new PostFAILURERoot();
 			restPost.AssignDpa(idLabel, idDpa, ref successResponse, ref failureResponse, ref postErrorText);
 
-			// Success depends only on successResponse being non-null after the call. It starts as
-			// a new object, so RestPost.AssignDpa must set it to null on failure.
-			if (successResponse != null)
+			// Success is a non-null RESULT_SUCCESS; RestPost.AssignDpa sets it only on success.
+			if (successResponse?.RESULT_SUCCESS != null)
 			{
 				MessageBox.Show(LocalizationTools.MESSAGE_BOX_BODY_TEXT_SERVER_ANSWER_DPA_SIGNED_SUCCESSFULLY, LocalizationTools.MESSAGE_BOX_SUBJECT_NOTIFICATION);
 			}

@@ -419,7 +419,7 @@ namespace OutlookAddIn2
                         OutlookAppointmentDaemon oad = new OutlookAppointmentDaemon();
                         foreach (WorkplacesReservationData wrd in workplaceReservationRoot.reservations)
                         {
-                            if (oad.IsAppointmentFoundedById(wrd.id.ToString(), wrd.dateTimeFrom, wrd.dateTimeTo, TypeBookingObject.Workplace))
+                            if (!oad.IsAppointmentFoundedById(wrd.id.ToString(), wrd.dateTimeFrom, wrd.dateTimeTo, TypeBookingObject.Workplace))
                             {
                                 FoundAdressWorkplacesReservationRoot foundAdressWorkplacesReservation = SearchAddressWokplaveReservationByID(wrd.id, ref failResponse);
                                 if (failResponse.RESULT_FAILURE != null)
