@@ -634,7 +634,15 @@ namespace OutlookAddIn2
         // Показать помощь
         public void ShowHelp(Office.IRibbonControl control)
         {
-            System.Diagnostics.Process.Start(LocalizationTools.CONST_LINK_TO_GET_HELP);
+            try
+            {
+                System.Diagnostics.Process.Start(LocalizationTools.CONST_LINK_TO_GET_HELP);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // Mono не открывает ссылку через оболочку, открываем её программой рабочего стола
+                System.Diagnostics.Process.Start("xdg-open", LocalizationTools.CONST_LINK_TO_GET_HELP);
+            }
         }
 
         // Работа с письмом
