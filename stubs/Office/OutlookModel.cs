@@ -639,7 +639,7 @@ namespace Microsoft.Office.Interop.Outlook
         // What Outlook does with a handler's exception: the caller never sees it.
         internal static void Report(string eventName, Exception e)
         {
-            Console.Error.WriteLine("Outlook stand-in: an event handler (" + eventName + ") threw " + e.GetType().Name + ": " + e.Message);
+            Console.Error.WriteLine("Outlook stand-in: an event handler (" + eventName + ") threw " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
         }
     }
 }
