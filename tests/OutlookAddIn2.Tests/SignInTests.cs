@@ -131,32 +131,21 @@ namespace OutlookAddIn2.Tests
         }
 
         [Fact]
-        public void SignOutAfterYesEndsTheSession()
+        public void SignOutEndsTheSessionOnlyAfterYes()
         {
             AddIn.SignIn();
             Settings.Default.isLoginByDefaultTokenUUID = true;
 
-            var click = AddIn.BeginRibbon("Logout", "ButtonLogoutFromCalendar");
-            Dialogs.Expect(LocalizationTools.MESSAGE_BOX_BODY_TEXT_LOGOUT, DialogResult.Yes);
-            Assert.True(click.Wait(10000));
+            foreach (var answer in new[] { DialogResult.No, DialogResult.Yes })
+            {
+                var click = AddIn.BeginRibbon("Logout", "ButtonLogoutFromCalendar");
+                Dialogs.Expect(LocalizationTools.MESSAGE_BOX_BODY_TEXT_LOGOUT, answer);
+                Assert.True(click.Wait(10000));
+                Assert.False(Dialogs.AnyOpen());
 
-            Assert.False(LogIn.Value);
-            Assert.False(Settings.Default.isLoginByDefaultTokenUUID);
-        }
-
-        [Fact]
-        public void SignOutAnsweredNoKeepsTheSession()
-        {
-            AddIn.SignIn();
-            Settings.Default.isLoginByDefaultTokenUUID = true;
-
-            var click = AddIn.BeginRibbon("Logout", "ButtonLogoutFromCalendar");
-            Dialogs.Expect(LocalizationTools.MESSAGE_BOX_BODY_TEXT_LOGOUT, DialogResult.No);
-            Assert.True(click.Wait(10000));
-
-            Assert.True(LogIn.Value);
-            Assert.True(Settings.Default.isLoginByDefaultTokenUUID);
-            Assert.False(Dialogs.AnyOpen());
+                Assert.Equal(answer == DialogResult.No, LogIn.Value);
+                Assert.Equal(answer == DialogResult.No, Settings.Default.isLoginByDefaultTokenUUID);
+            }
         }
 
         // The ribbon's sign-in button while signed out opens the login form
