@@ -264,20 +264,7 @@ namespace Microsoft.Office.Interop.Outlook
         internal bool RaiseBeforeItemMove(object item, MAPIFolder moveTo)
         {
             bool cancel = false;
-            var handlers = BeforeItemMove;
-            if (handlers == null)
-                return false;
-            foreach (MAPIFolderEvents_12_BeforeItemMoveEventHandler handler in handlers.GetInvocationList())
-            {
-                try
-                {
-                    handler(item, moveTo, ref cancel);
-                }
-                catch (Exception e)
-                {
-                    ComEventDispatch.Report("BeforeItemMove", e);
-                }
-            }
+            ComEventDispatch.Raise(BeforeItemMove, "BeforeItemMove", handler => handler(item, moveTo, ref cancel));
             return cancel;
         }
 
@@ -331,38 +318,12 @@ namespace Microsoft.Office.Interop.Outlook
 
         internal void RaiseItemAdd(object item)
         {
-            var handlers = ItemAdd;
-            if (handlers == null)
-                return;
-            foreach (ItemsEvents_ItemAddEventHandler handler in handlers.GetInvocationList())
-            {
-                try
-                {
-                    handler(item);
-                }
-                catch (Exception e)
-                {
-                    ComEventDispatch.Report("ItemAdd", e);
-                }
-            }
+            ComEventDispatch.Raise(ItemAdd, "ItemAdd", handler => handler(item));
         }
 
         internal void RaiseItemChange(object item)
         {
-            var handlers = ItemChange;
-            if (handlers == null)
-                return;
-            foreach (ItemsEvents_ItemChangeEventHandler handler in handlers.GetInvocationList())
-            {
-                try
-                {
-                    handler(item);
-                }
-                catch (Exception e)
-                {
-                    ComEventDispatch.Report("ItemChange", e);
-                }
-            }
+            ComEventDispatch.Raise(ItemChange, "ItemChange", handler => handler(item));
         }
     }
 
@@ -636,8 +597,26 @@ namespace Microsoft.Office.Interop.Outlook
 
     internal static class ComEventDispatch
     {
-        // What Outlook does with a handler's exception: the caller never sees it.
-        internal static void Report(string eventName, Exception e)
+        // Each handler is called on its own, as through COM; a handler's exception is reported and
+        // the caller never sees it, and a cancel set before it stands.
+        internal static void Raise<T>(T handlers, string eventName, Action<T> call) where T : Delegate
+        {
+            if (handlers == null)
+                return;
+            foreach (T handler in handlers.GetInvocationList())
+            {
+                try
+                {
+                    call(handler);
+                }
+                catch (Exception e)
+                {
+                    Report(eventName, e);
+                }
+            }
+        }
+
+        private static void Report(string eventName, Exception e)
         {
             Console.Error.WriteLine("Outlook stand-in: an event handler (" + eventName + ") threw " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
         }
