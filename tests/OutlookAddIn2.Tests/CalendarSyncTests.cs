@@ -29,14 +29,19 @@ namespace OutlookAddIn2.Tests
             Assert.Equal(type, CalendarKit.Info(entry).typeBookingObject);
         }
 
-        [Fact]
-        public void SyncCreatesAnEntryForEachReservationOnce()
+        // Ivan with the DPA signed, after a sync that made his three entries
+        private static void SyncIvansThreeReservations()
         {
             AddIn.Server.SetDpaSigned(AddIn.Ivan, true);
             AddIn.SignIn();
-
             CalendarKit.Sync();
             AddIn.WaitUntil(() => AddIn.Calendar().Length == 3);
+        }
+
+        [Fact]
+        public void SyncCreatesAnEntryForEachReservationOnce()
+        {
+            SyncIvansThreeReservations();
             CheckEntry("1001", TypeBookingObject.Workplace, LocalizationTools.APPOINTMENT_SUBJECT_WORKPLACE_RESERVATION,
                 "Desk 1-01", Tomorrow.AddHours(10), Tomorrow.AddHours(12));
             CheckEntry("1002", TypeBookingObject.ParkingLot, LocalizationTools.APPOINTMENT_SUBJECT_PARKING_LOT_RESERVATION,
@@ -52,10 +57,7 @@ namespace OutlookAddIn2.Tests
         [Fact]
         public void NextSyncMovesEntriesTheServerMovedAndRemovesCancelledOnesWithoutAsking()
         {
-            AddIn.Server.SetDpaSigned(AddIn.Ivan, true);
-            AddIn.SignIn();
-            CalendarKit.Sync();
-            AddIn.WaitUntil(() => AddIn.Calendar().Length == 3);
+            SyncIvansThreeReservations();
             var desk = CalendarKit.Entry("1001");
             var parking = CalendarKit.Entry("1002");
 
@@ -76,10 +78,7 @@ namespace OutlookAddIn2.Tests
         [Fact]
         public void FailedSyncLeavesTheCalendarAsItIs()
         {
-            AddIn.Server.SetDpaSigned(AddIn.Ivan, true);
-            AddIn.SignIn();
-            CalendarKit.Sync();
-            AddIn.WaitUntil(() => AddIn.Calendar().Length == 3);
+            SyncIvansThreeReservations();
 
             AddIn.Server.Stop();
             CalendarKit.Sync();
