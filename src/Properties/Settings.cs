@@ -2,13 +2,13 @@ namespace OutlookAddIn2.Properties
 {
     internal sealed partial class Settings
     {
-        // Mono сохраняет только уже прочитанные настройки, а остальные затирает пустыми:
-        // перед сохранением читаем все
+        // Mono сохраняет пустыми настройки, которые ещё берутся из значений по умолчанию и не
+        // присваивались: перед сохранением присваиваем каждой её собственное значение
         public override void Save()
         {
             foreach (System.Configuration.SettingsProperty property in Properties)
             {
-                var value = this[property.Name];
+                this[property.Name] = this[property.Name];
             }
             base.Save();
         }

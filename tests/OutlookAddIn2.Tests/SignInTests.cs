@@ -90,6 +90,16 @@ namespace OutlookAddIn2.Tests
         [Fact]
         public void TokenMailOpenInOutlookSignsIn()
         {
+            // A first start saves its settings, and the next start reads them: the defaults stay
+            var settingsFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            foreach (var file in Directory.GetFiles(settingsFolder, "user.config", SearchOption.AllDirectories).Where(f => f.Contains("OutlookAddIn2.Tests")))
+                File.Delete(file);
+            Settings.Default.Reload();
+            Settings.Default.defaultUrlServer = AddIn.Server.Url;
+            Settings.Default.Save();
+            Settings.Default.Reload();
+            Assert.Equal("Outlook add-in token", Settings.Default.SubjectMailToSearch);
+
             var success = new PostGetSuccessResponse();
             var failure = new PostFAILURERoot();
             var response = string.Empty;
