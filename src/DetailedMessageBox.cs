@@ -133,7 +133,7 @@ namespace OutlookAddIn2
             process.StartInfo.FileName = "mailto:" + supportEmail +
                 "?subject=Ошибка " + DateTime.Today.ToString() +
                 "&body=" + supportInfo;
-            process.Start();
+            RibbonContextMenu.OpenLink(process.StartInfo.FileName);
         }
 
         private void Form_Load(object sender, EventArgs e)

@@ -279,13 +279,13 @@ namespace OutlookAddIn2
         private void LinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             //Ссылка на страницу учебных пособий
-            Process.Start(LocalizationTools.CONST_LINK_TO_GET_HELP);
+            RibbonContextMenu.OpenLink(LocalizationTools.CONST_LINK_TO_GET_HELP);
         }
 
         private void LinkLabelSendEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             //Отправить письмо в техподдержку
-            Process.Start(LinkToSendMail);
+            RibbonContextMenu.OpenLink(LinkToSendMail);
         }
 
         /// <summary>

@@ -634,14 +634,21 @@ namespace OutlookAddIn2
         // Показать помощь
         public void ShowHelp(Office.IRibbonControl control)
         {
+            OpenLink(LocalizationTools.CONST_LINK_TO_GET_HELP);
+        }
+
+        // Открыть ссылку (страницу или письмо mailto:)
+        public static void OpenLink(string link)
+        {
             try
             {
-                System.Diagnostics.Process.Start(LocalizationTools.CONST_LINK_TO_GET_HELP);
+                System.Diagnostics.Process.Start(link);
             }
             catch (System.ComponentModel.Win32Exception)
             {
-                // Mono не открывает ссылку через оболочку, открываем её программой рабочего стола
-                System.Diagnostics.Process.Start("xdg-open", LocalizationTools.CONST_LINK_TO_GET_HELP);
+                // Mono не открывает ссылку через оболочку, открываем её программой рабочего стола,
+                // передавая ссылку одним аргументом в кавычках
+                System.Diagnostics.Process.Start("xdg-open", "\"" + link.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
             }
         }
 

@@ -34,22 +34,47 @@ namespace OutlookAddIn2.Tests
         }
 
         [Fact]
-        public void HelpOpensTheManualWithTheDesktopsOpener()
+        public void LinksOpenWithTheDesktopsOpener()
         {
-            // The desktop's opener (xdg-open on PATH) must receive the URL. Mono 6.6-6.8 no longer
-            // falls back to it by itself (mono/mono#19836), so the add-in has to when that fails.
+            // The desktop's opener (xdg-open on PATH) must receive each link as one argument.
+            // Mono 6.6-6.8 no longer falls back to it by itself (mono/mono#19836), so the add-in
+            // has to when that fails.
             var dir = Path.Combine(Path.GetTempPath(), "outlookaddin2-tests-opener-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             var log = Path.Combine(dir, "opened.txt");
             var script = Path.Combine(dir, "xdg-open");
-            File.WriteAllText(script, "#!/bin/sh\necho \"$1\" >> '" + log + "'\n");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$# $1\" >> '" + log + "'\n");
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("chmod", "+x '" + script + "'") { UseShellExecute = false }).WaitForExit();
             var path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            Func<string[]> opened = () => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
             try
             {
                 AddIn.Ribbon("ShowHelp", "ButtonHelp");
-                AddIn.WaitUntil(() => File.Exists(log) && File.ReadAllText(log).Trim() == LocalizationTools.CONST_LINK_TO_GET_HELP);
+                AddIn.WaitUntil(() => opened().Length == 1);
+                Assert.Equal("1 " + LocalizationTools.CONST_LINK_TO_GET_HELP, opened()[0]);
+
+                // The error dialog's mail to support carries the server's reply, quotes and all
+                Settings.Default.IsUserAllowedSendMailToTechnicalSupport = true;
+                DetailedMessageBox.STRING_SUPPORT_EMAIL = SupportMail;
+                var reply = "{\"RESULT_FAILURE\":\"Unknown tokenUUID\",\"ERROR_CODE\":401}";
+                var shown = AddIn.Begin(() => DetailedMessageBox.ShowMessage("body", LocalizationTools.MESSAGE_BOX_SUBJECT_ERROR, "where", 401, reply));
+                var box = Dialogs.Wait<DetailedMessageBox>();
+                Dialogs.On(box, () => Click(box, "LinkLabelSendEmail_LinkClicked"));
+                AddIn.WaitUntil(() => opened().Length == 2);
+                Dialogs.Answer(box, DialogResult.OK);
+                Assert.True(shown.Wait(10000));
+                Assert.StartsWith("1 mailto:" + SupportMail + "?subject=", opened()[1]);
+                Assert.EndsWith(reply, opened()[1]);
+
+                // The login form's help and support links
+                AddIn.Ribbon("Logout", "ButtonLogoutFromCalendar");
+                var form = Dialogs.Wait<FormLogin>();
+                Dialogs.On(form, () => Click(form, "LinkLabel_LinkClicked"));
+                Dialogs.On(form, () => Click(form, "LinkLabelSendEmail_LinkClicked"));
+                AddIn.WaitUntil(() => opened().Length == 4);
+                Assert.Equal("1 " + LocalizationTools.CONST_LINK_TO_GET_HELP, opened()[2]);
+                Assert.StartsWith("1 mailto:", opened()[3]);
             }
             finally
             {
@@ -211,6 +236,12 @@ namespace OutlookAddIn2.Tests
             var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return "http://127.0.0.1:" + port + "/";
+        }
+
+        // A link's click handler, as the LinkLabel calls it
+        private static void Click(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
         }
 
         private static T Get<T>(Form form, string field)
