@@ -68,6 +68,16 @@ namespace OutlookHost
             rangeTo.Value = view.SelectedEndTime;
             rangeFrom.ValueChanged += (s, e) => view.SelectedStartTime = rangeFrom.Value;
             rangeTo.ValueChanged += (s, e) => view.SelectedEndTime = rangeTo.Value;
+            // As Outlook's New Appointment: a plain appointment over the selected time range, saved and opened.
+            range.Controls.Add(NewButton("New appointment", () =>
+            {
+                var appointment = (Outlook.AppointmentItem)app.Session.Calendar.Items.Add();
+                appointment.Subject = "New appointment";
+                appointment.Start = view.SelectedStartTime;
+                appointment.End = view.SelectedEndTime;
+                appointment.Save();
+                appointment.Display();
+            }));
             inbox.DoubleClick += (s, e) => Try(() => (inbox.FocusedItem?.Tag as Outlook.MailItem)?.Display());
 
             var calendarBox = new GroupBox { Text = "Calendar (right-click for the add-in's menu, double-click to open)", Dock = DockStyle.Fill };
@@ -81,9 +91,12 @@ namespace OutlookHost
             middle.Controls.Add(calendarBox, 0, 0);
             middle.Controls.Add(inboxBox, 0, 1);
 
-            // The opened item (inspector): an appointment or a mail, each with its ribbon tab.
+            // The opened item (inspector): an appointment or a mail, each with its ribbon tab. As in
+            // Outlook's inspector, Start and End change the open item at once; Save saves it.
+            itemStart.ValueChanged += (s, e) => WithAppointment(a => a.Start = itemStart.Value);
+            itemEnd.ValueChanged += (s, e) => WithAppointment(a => a.End = itemEnd.Value);
             appointmentPane.Controls.AddRange(new Control[] { Caption("Start"), itemStart, Caption("End"), itemEnd, Row(
-                NewButton("Save", () => WithAppointment(a => { a.Start = itemStart.Value; a.End = itemEnd.Value; a.Save(); })),
+                NewButton("Save", () => WithAppointment(a => a.Save())),
                 NewButton("Delete", () => WithAppointment(a => a.Delete())),
                 NewButton("Close", app.CloseInspector)) });
             var appointmentRibbon = Column();
