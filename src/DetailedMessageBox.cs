@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -127,13 +126,11 @@ namespace OutlookAddIn2
             string supportInfo = CreateSupportInfo();
             string supportEmail = STRING_SUPPORT_EMAIL;//будем работать с именем эмэйла в списке контактов
 
-            Process process = new Process();
             // DateTime.Today formats in the current culture, with a midnight time part. Starting a
             // mailto: URI hands it to the default mail handler.
-            process.StartInfo.FileName = "mailto:" + supportEmail +
+            RibbonContextMenu.OpenLink("mailto:" + supportEmail +
                 "?subject=Ошибка " + DateTime.Today.ToString() +
-                "&body=" + supportInfo;
-            RibbonContextMenu.OpenLink(process.StartInfo.FileName);
+                "&body=" + supportInfo);
         }
 
         private void Form_Load(object sender, EventArgs e)
