@@ -102,6 +102,8 @@ namespace OutlookAddIn2
         public static readonly string
             THIS_ADD_IN_MONITOR_APPOINTMENT_MODIFIED = "ThisAddIn.monitor_AppointmentModified";
         public static readonly string
+            THIS_ADD_IN_BEFORE_ITEM_MOVE = "ThisAddIn.BeforeItemMove";
+        public static readonly string
             THIS_ADD_IN_FIND_TOKEN = "ThisAddIn.FindToken";
         public static readonly string
             RIBBON_CONTEXT_MENU_REMOVE_WORKPLACE_RESERVATION_BY_APPOINTMENT_ITEM = "RibbonContextMenu.RemoveWorkplaceReservationByAppointmentItem";

@@ -90,7 +90,7 @@ namespace OutlookAddIn2
         }
         public bool NotVisibleByLogin(Office.IRibbonControl control)
         {
-            return LogIn.Value ;
+            return !LogIn.Value;
         }
         public bool ContextMenuMultipleItems_IsVisible(Office.IRibbonControl control)
         {
@@ -199,7 +199,7 @@ namespace OutlookAddIn2
 
                 //If there is selected outlook event
                 Outlook.AppointmentItem selectedItemOutlook = selectedItem as Outlook.AppointmentItem;
-                if (selectedItemOutlook?.BillingInformation != null)
+                if (!string.IsNullOrEmpty(selectedItemOutlook?.BillingInformation))
                 {
                     //Get json from reservation and deserialize it
                     JavaScriptSerializer JSerializer = new JavaScriptSerializer();
@@ -234,7 +234,7 @@ namespace OutlookAddIn2
                     if (selectedItem is Outlook.AppointmentItem)
                     {
                         Outlook.AppointmentItem selectedItemOutlook = selectedItem as Outlook.AppointmentItem;
-                        if (selectedItemOutlook?.BillingInformation != null)
+                        if (!string.IsNullOrEmpty(selectedItemOutlook?.BillingInformation))
                         {
                             JavaScriptSerializer JSerializer = new JavaScriptSerializer();
                             // Выводим сообщение о невозможности создания бронирования из системной брони
@@ -367,11 +367,14 @@ namespace OutlookAddIn2
                 // Копирует форматированный текст в RichTextBox
                 WebBrowser browser = new WebBrowser();
                 browser.Navigate("about:blank");
-                browser.Document.Write(htmlString);
-                browser.Document.ExecCommand("SelectAll", false, null);
-                browser.Document.ExecCommand("Copy", false, null);
-                rtb.SelectAll();
-                rtb.Paste();
+                if (browser.Document != null)
+                {
+                    browser.Document.Write(htmlString);
+                    browser.Document.ExecCommand("SelectAll", false, null);
+                    browser.Document.ExecCommand("Copy", false, null);
+                    rtb.SelectAll();
+                    rtb.Paste();
+                }
 
                 // Открываем форму DPA
                 using (FormDpa formDpa = new FormDpa())
@@ -784,7 +787,7 @@ namespace OutlookAddIn2
                             if (selectedItemOutlook.BillingInformation != null)
                                 appointmentInfo = JSerializer.Deserialize<AppointmentInfo>(selectedItemOutlook.BillingInformation);
 
-                        if (selectedItemOutlook.BillingInformation != null && appointmentInfo.id.Length > 0)
+                        if (selectedItemOutlook.BillingInformation != null && appointmentInfo?.id?.Length > 0)
                         {
                             // Выводим сообщение о невозможности создания бронирования из системной брони
                             MessageBox.Show(LocalizationTools.MESSAGE_BOX_BODY_TEXT_APPOINTMENT_CONNECTED_TO_RESERVATION, LocalizationTools.MESSAGE_BOX_SUBJECT_NOTIFICATION);
@@ -830,8 +833,8 @@ namespace OutlookAddIn2
                     Outlook.Inspector inspector = outlookApp.ActiveInspector();
                     Outlook.AppointmentItem AppointmentItem = inspector.CurrentItem as Outlook.AppointmentItem;
                     JavaScriptSerializer JSerializer = new JavaScriptSerializer();
-                    AppointmentInfo appointmentInfo = JSerializer.Deserialize<AppointmentInfo>(AppointmentItem.BillingInformation);
-                    if (AppointmentItem != null && appointmentInfo.id.Length > 0)
+                    AppointmentInfo appointmentInfo = JSerializer.Deserialize<AppointmentInfo>(AppointmentItem?.BillingInformation ?? "");
+                    if (AppointmentItem != null && appointmentInfo?.id?.Length > 0)
                     {
                         if(DeleteWorkplaceReservation(appointmentInfo.id)) // Если запрос на удаление выполнен
                         {
@@ -929,7 +932,7 @@ namespace OutlookAddIn2
                 {
                     JavaScriptSerializer JSerializer = new JavaScriptSerializer();
                     AppointmentInfo appointmentInfo = JSerializer.Deserialize<AppointmentInfo>(AppointmentItem.BillingInformation);
-                    if (appointmentInfo.id.Length > 0)
+                    if (appointmentInfo?.id?.Length > 0)
                     {
                         int workplaceReservationIdInt = -5000;
                         if (int.TryParse(appointmentInfo.id, out int outputParam))

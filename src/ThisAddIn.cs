@@ -14,7 +14,7 @@ namespace OutlookAddIn2
 	{
 		/// <summary>
 		/// Keeps timer ticks from overlapping a running sync. OnTimedEvent sets it to Working
-		/// before its first await and back to Free on every exit.
+		/// before its first await and back to Free on every exit, once the entries are created.
 		/// </summary>
 		private static ComponentWorkStatusType _timerSynchronize = ComponentWorkStatusType.Free;
 
@@ -90,20 +90,20 @@ namespace OutlookAddIn2
 			foundObjectsReservations = CheckObjectsReservationsForNull(foundObjectsReservations);
 			try
 			{
-				// The create method is async void and is not awaited. The validity check and the
-				// reset to Free can run while entries are still being created.
+				// Each type's entries are created before the next step, so the validity check and
+				// the reset to Free come after them.
 				if (foundObjectsReservations.workplacesReservations.Count > 0)
-					CheckObjectsReservationAndCreateIfNotFoundInCalendar(
+					await CheckObjectsReservationAndCreateIfNotFoundInCalendar(
 						 foundObjectsReservations,
 						 TypeBookingObject.Workplace);
 
 				if (foundObjectsReservations.parkingLotsReservations.Count > 0)
-					CheckObjectsReservationAndCreateIfNotFoundInCalendar(
+					await CheckObjectsReservationAndCreateIfNotFoundInCalendar(
 						 foundObjectsReservations,
 						 TypeBookingObject.ParkingLot);
 
 				if (foundObjectsReservations.roomsReservations.Count > 0)
-					CheckObjectsReservationAndCreateIfNotFoundInCalendar(
+					await CheckObjectsReservationAndCreateIfNotFoundInCalendar(
 						 foundObjectsReservations,
 						 TypeBookingObject.Room);
 
@@ -122,7 +122,7 @@ namespace OutlookAddIn2
 		/// A REST error or a non-OK result skips only that reservation; any exception ends the loop
 		/// for the whole type.
 		/// </summary>
-		private static async void CheckObjectsReservationAndCreateIfNotFoundInCalendar(
+		private static async Task CheckObjectsReservationAndCreateIfNotFoundInCalendar(
 			 ObjectsReservationRoot objectsReservationRoot,
 			 TypeBookingObject typeBookingObject)
 		{

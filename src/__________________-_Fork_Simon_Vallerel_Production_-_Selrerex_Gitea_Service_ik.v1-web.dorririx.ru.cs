@@ -229,9 +229,16 @@ namespace OutlookAddIn2
 									}
 							}
 
-							// After Yes the move always goes ahead, whether or not the server
-							// reported success; a message appears only on success.
-							cancel = false;
+							// After Yes the move goes ahead only when the server cancelled the
+							// reservation; otherwise the entry stays and the failure is shown.
+							cancel = successResponse?.RESULT_SUCCESS == null;
+							if (cancel)
+								DetailedMessageBox.ShowMessage(
+									failResponse.RESULT_FAILURE,
+									LocalizationTools.MESSAGE_BOX_SUBJECT_ERROR,
+									LocalizationTools.THIS_ADD_IN_BEFORE_ITEM_MOVE,
+									failResponse.ERROR_CODE,
+									"");
 						}
 					}
 				}

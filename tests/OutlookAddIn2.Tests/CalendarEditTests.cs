@@ -39,6 +39,16 @@ namespace OutlookAddIn2.Tests
                 Assert.True(CalendarKit.InDeletedItems(entry));
                 Assert.Equal("CANCELED", CalendarKit.Reservation(id).Status);
             }
+
+            // A reservation the server does not cancel keeps its entry, and the failure is shown
+            new OutlookAppointmentDaemon().AddAppointmentToOutlook("Booking", "", false, "", Tomorrow, Tomorrow.AddHours(1),
+                "9999", null, TypeBookingObject.Workplace, "");
+            var unknown = CalendarKit.Entry("9999");
+            var refused = AddIn.Begin(() => unknown.Delete());
+            Dialogs.Expect(LocalizationTools.MESSAGE_BOX_BODY_TEXT_QUESTION_REMOVE_RESERVATION, DialogResult.Yes);
+            Assert.Equal("No such active reservation: 9999", BookingUi.Error());
+            Assert.True(refused.Wait(10000));
+            Assert.Contains(unknown, AddIn.Calendar());
         }
 
         [Fact]

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Web.Script.Serialization;
 using Microsoft.Office.Interop.Outlook;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace OutlookAddIn2.Tests
@@ -35,12 +37,17 @@ namespace OutlookAddIn2.Tests
             AddIn.Server.SetDpaSigned(AddIn.Ivan, true);
             AddIn.SignIn();
             CalendarKit.Sync();
-            AddIn.WaitUntil(() => AddIn.Calendar().Length == 3);
+            Assert.Equal(3, AddIn.Calendar().Length);
         }
 
         [Fact]
         public void SyncCreatesAnEntryForEachReservationOnce()
         {
+            // A slow address look-up still ends before the tick does, so the next tick finds its entry
+            var routes = (Dictionary<string, Func<JObject, object>>)typeof(BookingServer.BookingServer)
+                .GetField("_routes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AddIn.Server);
+            var lookup = routes["rest/outlookPluginGetAddressByWorkplaceReservationId"];
+            routes["rest/outlookPluginGetAddressByWorkplaceReservationId"] = b => { Thread.Sleep(1000); return lookup(b); };
             SyncIvansThreeReservations();
             CheckEntry("1001", TypeBookingObject.Workplace, LocalizationTools.APPOINTMENT_SUBJECT_WORKPLACE_RESERVATION,
                 "Desk 1-01", Tomorrow.AddHours(10), Tomorrow.AddHours(12));
@@ -179,8 +186,8 @@ namespace OutlookAddIn2.Tests
             return entry.Parent == AddIn.Application.Session.DeletedItems;
         }
 
-        /// <summary>One tick of the sync timer; returns when the tick is over (the entries it
-        /// creates may follow later).</summary>
+        /// <summary>One tick of the sync timer; returns when the tick, with the entries it
+        /// creates, is over.</summary>
         public static void Sync()
         {
             AddIn.CallThisAddIn("OnTimedEvent", null, null);

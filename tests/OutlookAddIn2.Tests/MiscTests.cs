@@ -100,14 +100,15 @@ namespace OutlookAddIn2.Tests
                 .Where(e => e.Attribute("id") != null).ToList();
             var shownBySignIn = controls.Where(e => e.Attribute("getVisible") != null && (string)e.Attribute("getVisible") != "IsVisibleByDebug")
                 .Select(e => ((string)e.Attribute("getVisible"), (string)e.Attribute("id"))).ToList();
-            Assert.NotEmpty(shownBySignIn);
+            Assert.Contains(shownBySignIn, c => c.Item1 == "NotVisibleByLogin");
 
+            // NotVisibleByLogin's controls (the sign-in) show only while signed out, all others only while signed in
             Assert.Equal(LocalizationTools.RIBBON_ICON_LABEL_LOGIN, AddIn.Ribbon("GetCustomLabel", "ButtonLogoutFromCalendar"));
-            Assert.All(shownBySignIn, c => Assert.False((bool)AddIn.Ribbon(c.Item1, c.Item2), c.Item2));
+            Assert.All(shownBySignIn, c => Assert.True(c.Item1 == "NotVisibleByLogin" == (bool)AddIn.Ribbon(c.Item1, c.Item2), c.Item2));
 
             AddIn.SignIn();
             Assert.Equal(LocalizationTools.RIBBON_ICON_LABEL_LOGOUT, AddIn.Ribbon("GetCustomLabel", "ButtonLogoutFromCalendar"));
-            Assert.All(shownBySignIn, c => Assert.True((bool)AddIn.Ribbon(c.Item1, c.Item2), c.Item2));
+            Assert.All(shownBySignIn, c => Assert.True(c.Item1 != "NotVisibleByLogin" == (bool)AddIn.Ribbon(c.Item1, c.Item2), c.Item2));
 
             Assert.Equal(LocalizationTools.RIBBON_ICON_LABEL_CREATE_RESERVATION, AddIn.Ribbon("GetCustomLabel", "ButtonCreateWorkplaceReservation"));
             Assert.Equal(LocalizationTools.RIBBON_ICON_LABEL_EVENT_SYNCHRONIZATION, AddIn.Ribbon("GetCustomLabel", "ButtonLoadWorkplaceReservation"));

@@ -145,6 +145,36 @@ namespace OutlookAddIn2.Tests
         }
 
         [Fact]
+        public void EntryWithAnEmptyBillingTextIsAPlainOneForEveryCommand()
+        {
+            // Outlook gives a plain appointment an empty billing text, as the add-in leaves a kept cancelled one
+            AddIn.SignIn(AddIn.Anna, AddIn.AnnaLabel);
+            var plain = BookingUi.Appointment(Tomorrow(13), Tomorrow(14));
+            plain.BillingInformation = "";
+            AddIn.Application.ActiveExplorer().Selection.Set(plain);
+            foreach (var (callback, controlId) in new[] { ("WorkWithSelectedWorkpalceReservation", "MyContextMenuMultipleItems"),
+                ("ReadWorkplaceReservationFromSelectedAppointment", "ContextReadWorkplaceReservationFromSelected") })
+            {
+                Ribbon(callback, controlId);
+                Dialogs.Answer(Dialogs.Wait<FormBooking>(), DialogResult.Cancel);
+                Done();
+            }
+            Ribbon("DeleteSelectedWorkpalceReservation", "ContextDeleteSelectedReservation");
+            Dialogs.Expect(MESSAGE_BOX_BODY_TEXT_NO_SUCH_RESERVATION);
+            Done();
+
+            plain.Display();
+            Ribbon("RemoveWorplaceReservation", "ButtonRemoveReservation");
+            Dialogs.Expect(MESSAGE_BOX_BODY_TEXT_QUESTION_REMOVE_RESERVATION, DialogResult.Yes);
+            Dialogs.Expect(MESSAGE_BOX_BODY_TEXT_NO_SUCH_RESERVATION);
+            Done();
+            Ribbon("ChangeWorplaceReservationTime", "ButtonChangeReservationTime");
+            Dialogs.Answer(Dialogs.Wait(), DialogResult.Yes);
+            Done();
+            Assert.Equal((Tomorrow(13), Tomorrow(14), ""), (plain.Start, plain.End, plain.BillingInformation));
+        }
+
+        [Fact]
         public void DpaFormSignsTheAgreementOnTheServerOrReportsRefusal()
         {
             Assert.False(IvanSignedDpa());
