@@ -1149,10 +1149,13 @@ namespace OutlookAddIn2
 
                 // десериализовываем его
                 var javaScriptSerializer = new JavaScriptSerializer();
-                // This parse is not wrapped like the others. A malformed reply throws a serializer
-                // exception that is not a WebException, so it leaves this method and SetQuality(1)
-                // is skipped.
-                successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
+                // A malformed reply becomes a message-only WebException, as in the other calls.
+                try {
+                    successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
+                }
+                catch(Exception)  {
+                    throw new WebException(LocalizationTools.ErrorStringJsonDeserializeError);
+                }
                 // Quality is reported as good only after the reply has been parsed.
                 ThisAddIn.SetQuality(1);
             }
@@ -1272,9 +1275,13 @@ namespace OutlookAddIn2
 
                 // десериализовываем его
                 var javaScriptSerializer = new JavaScriptSerializer();
-                // This parse is unwrapped, so a malformed reply escapes as a non-WebException and
-                // skips SetQuality(1).
-                successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
+                // A malformed reply becomes a message-only WebException, as in the other calls.
+                try {
+                    successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
+                }
+                catch(Exception)  {
+                    throw new WebException(LocalizationTools.ErrorStringJsonDeserializeError);
+                }
                 // Quality is reported as good only after the reply has been parsed.
                 ThisAddIn.SetQuality(1);
             }
@@ -1387,9 +1394,13 @@ namespace OutlookAddIn2
 
                 // десериализовываем его
                 var javaScriptSerializer = new JavaScriptSerializer();
-                // This parse is unwrapped, so a malformed reply escapes as a non-WebException and
-                // skips SetQuality(1).
-                successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
+                // A malformed reply becomes a message-only WebException, as in the other calls.
+                try {
+                    successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
+                }
+                catch(Exception)  {
+                    throw new WebException(LocalizationTools.ErrorStringJsonDeserializeError);
+                }
                 // Quality is reported as good only after the reply has been parsed.
                 ThisAddIn.SetQuality(1);
             }
@@ -2181,9 +2192,8 @@ namespace OutlookAddIn2
             // the server address as an argument instead of reading it from the settings.
             try
             {
-                // Only the request stream is fetched here; nothing is written and the stream is
-                // not closed before GetResponse is called.
-                request.GetRequestStream();
+                // Only the request stream is fetched and closed here; nothing is written.
+                request.GetRequestStream().Close();
 
                 //получаем ответ REST сервера
                 var httpWebResponse = (HttpWebResponse)request.GetResponse();
@@ -2947,6 +2957,13 @@ namespace OutlookAddIn2
                 response = webException.Message;
                 //проверяем вернул ли REST ответ что-нибудь
                 var httpWebResponse = (HttpWebResponse)webException.Response;
+                // Without a server response (no connection, a timeout, an unreadable reply) only
+                // the exception text is kept.
+                if (httpWebResponse == null)
+                {
+                    failResponse = new PostFAILURERootShort { RESULT_FAILURE = response };
+                    return;
+                }
 
                 // The header value is unused. Reading it requires a server response to be present.
                 var headerApiError = httpWebResponse.Headers["X-API-ERROR"];
@@ -3082,6 +3099,13 @@ namespace OutlookAddIn2
                 response = webException.Message;
                 //проверяем вернул ли REST ответ что-нибудь
                 var httpWebResponse = (HttpWebResponse)webException.Response;
+                // Without a server response (no connection, a timeout, an unreadable reply) only
+                // the exception text is kept.
+                if (httpWebResponse == null)
+                {
+                    failResponse = new PostFAILURERootShort { RESULT_FAILURE = response };
+                    return;
+                }
 
                 // The header value is unused. Reading it requires a server response to be present.
                 var headerApiError = httpWebResponse.Headers["X-API-ERROR"];
@@ -3151,11 +3175,10 @@ namespace OutlookAddIn2
 
             // создаем Json
             var jsonString = JsonConvert.SerializeObject(appointmentsV2);
-            // One byte per ASCII character keeps the length in step with the data written. The
-            // subject is free text, so characters outside ASCII in it go out as '?'.
-            request.ContentLength = jsonString.Length;
-            // This is where non-ASCII text in the subject turns into '?'.
-            var data = Encoding.ASCII.GetBytes(jsonString);
+            // The subject is free text, so the body goes out as UTF-8 and its length is counted in
+            // bytes.
+            request.ContentLength = Encoding.UTF8.GetByteCount(jsonString);
+            var data = Encoding.UTF8.GetBytes(jsonString);
             // The success and failure types here are the short reservation variants.
             try
             {
@@ -3203,6 +3226,13 @@ namespace OutlookAddIn2
                 response = webException.Message;
                 //проверяем вернул ли REST ответ что-нибудь
                 var httpWebResponse = (HttpWebResponse)webException.Response;
+                // Without a server response (no connection, a timeout, an unreadable reply) only
+                // the exception text is kept.
+                if (httpWebResponse == null)
+                {
+                    failResponse = new PostFAILURERootShort { RESULT_FAILURE = response };
+                    return;
+                }
          
                  // The header value is unused. Reading it requires a server response to be
                  // present.

@@ -260,7 +260,7 @@ namespace BookingServer
             {
                 workplacesReservations = UserReservations(user, Kinds.Workplace, b["statuses"]).Select(IntTimes),
                 parkingLotsReservations = UserReservations(user, Kinds.ParkingLot, b["statuses"]).Select(IntTimes),
-                roomsReservations = UserReservations(user, Kinds.Room, b["statuses"]).Select(r => new { id = r.Id, dateTimeFrom = Out(r.From), dateTimeTo = Out(r.To) }),
+                roomsReservations = UserReservations(user, Kinds.Room, b["statuses"]).Select(r => new { id = r.Id, dateTimeFrom = Out(r.From), dateTimeTo = Out(r.To), subject = r.Subject }),
             };
         }
 
@@ -310,7 +310,7 @@ namespace BookingServer
                 if (!user.vehicles.Any(v => v.id == vehicleId)) throw new Failure(ErrorNotFound, "Unknown vehicle " + vehicleId);
             }
             CheckFree(kind, objectId, from, to, null);
-            var r = new Reservation { Id = (_nextId++).ToString(), Type = kind, UserEmail = user.email, ObjectId = objectId, From = from, To = to, Status = "NEW", VehicleId = vehicleId };
+            var r = new Reservation { Id = (_nextId++).ToString(), Type = kind, UserEmail = user.email, ObjectId = objectId, From = from, To = to, Status = "NEW", VehicleId = vehicleId, Subject = (string)b["subject"] };
             _reservations.Add(r);
             return new { reservationId = r.Id };
         }

@@ -20,6 +20,8 @@ namespace BookingServer
         public string Status { get; internal set; }
         /// <summary>The user's vehicle booked with a parking lot; null for none.</summary>
         public int? VehicleId { get; internal set; }
+        /// <summary>The subject a room's appointment was booked with; null for other kinds.</summary>
+        public string Subject { get; internal set; }
 
         internal bool IsActive => Status != "CANCELED";
         internal Reservation Copy() => (Reservation)MemberwiseClone();

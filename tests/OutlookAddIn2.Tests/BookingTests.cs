@@ -151,6 +151,31 @@ namespace OutlookAddIn2.Tests
         }
 
         [Fact]
+        public void BookingCallsKeepTheRoomSubjectAndReportAnUnreachableServer()
+        {
+            const string subject = "Бронирование переговорной комнаты";
+            var (success, failure, response) = (new PostObjectReservationSuccessResponse(), new PostFAILURERootShort(), "");
+            var restPost = new RestPost();
+            restPost.PutRoomReservation(301, subject, Day(10), Day(11), ref success, ref failure, ref response);
+            Assert.Equal(subject, AddIn.Server.Reservations.Single(r => r.Id == success.reservationId).Subject);
+
+            // With the server down each booking call hands the failure to its caller
+            AddIn.Server.Stop();
+            var bookings = new Action[]
+            {
+                () => restPost.PutWorkplaceReservation(101, Day(12), Day(13), ref success, ref failure, ref response),
+                () => restPost.PutParkingLotReservation(201, -5000, Day(12), Day(13), ref success, ref failure, ref response),
+                () => restPost.PutRoomReservation(301, subject, Day(12), Day(13), ref success, ref failure, ref response),
+            };
+            foreach (var book in bookings)
+            {
+                failure = new PostFAILURERootShort();
+                book();
+                Assert.NotNull(failure.RESULT_FAILURE);
+            }
+        }
+
+        [Fact]
         public void FormOpenedFromSelectedEntryTimeRangeOrOpenAppointmentKeepsTheirTimes()
         {
             var selected = BookingUi.Appointment(Day(13), Day(14.5));
