@@ -36,7 +36,7 @@ namespace OutlookAddIn2
         public static string STRING_SUPPORT_EMAIL;
 
         private const string StringSupportDefaultEmail = "support@vendor.example";
-        private const string StringEndLine = "%0D%0A";
+        private const string StringEndLine = "\r\n";
 
         private LinkLabel linkLabelSendEmail;
         private TextBox textBoxBody;
@@ -100,12 +100,13 @@ namespace OutlookAddIn2
             formDetailedMessageBox.Focus();
             // Blocks until the user closes the dialog.
             formDetailedMessageBox.ShowDialog();
+            formDetailedMessageBox.Dispose();
         }
 
         /// <summary>
-        /// Builds the mailto body. Lines are joined with a URL-encoded CR LF: place, message, then
-        /// the mail, locale and server settings, then the server response, which has no trailing
-        /// break.
+        /// Builds the mailto body. Lines are joined with CR LF: place, message, then the mail,
+        /// locale and server settings, then the server response, which has no trailing break.
+        /// The link handler URL-encodes the whole body.
         /// </summary>
         private static string CreateSupportInfo()
         {
@@ -130,7 +131,7 @@ namespace OutlookAddIn2
             // mailto: URI hands it to the default mail handler.
             RibbonContextMenu.OpenLink("mailto:" + supportEmail +
                 "?subject=Ошибка " + DateTime.Today.ToString() +
-                "&body=" + supportInfo);
+                "&body=" + Uri.EscapeDataString(supportInfo));
         }
 
         private void Form_Load(object sender, EventArgs e)

@@ -265,7 +265,7 @@ namespace OutlookAddIn2
                     });
             }
 
-            comboBox.SelectedIndex = setIndex;
+            comboBox.SelectedIndex = comboBox.Items.Count > 0 ? setIndex : -1;
             comboBox.Visible = true;
         }
 
@@ -566,7 +566,14 @@ namespace OutlookAddIn2
                 Settings.Default.defaultMail = mail;
                 Settings.Default.Save();
             }
-            else LogIn.Value = false;
+            else
+            {
+                //если код не отправлен, показываем ошибку и возвращаемся к выбору почты
+                LogIn.Value = false;
+                SetComponentStateFor(ComponentStateType.Begin);
+                DetailedMessageBox.ShowMessage(failResponse.RESULT_FAILURE, LocalizationTools.MESSAGE_BOX_SUBJECT_ERROR, LocalizationTools.FORM_LOGIN_GET_TOKEN_BY_EMAIL, failResponse.ERROR_CODE, response);
+                return;
+            }
 
             SetComponentStateFor(ComponentStateType.ConfirmDelegate);
         }
@@ -600,6 +607,8 @@ namespace OutlookAddIn2
             buttonLogin.Focus();
             textBoxDomainOrUrlServer.Focus();
             buttonLogin.Focus();
+            // Фокус задаётся только при первой отрисовке, чтобы не мешать вводу
+            Paint -= FormLogin_Paint;
         }
 
         private void TextBoxDomainOrUrlServer_TextChanged(object sender, EventArgs e)
@@ -669,6 +678,7 @@ namespace OutlookAddIn2
 
             timerOtpCodeLife.Enabled = false;
 
+            buttonResendOtpCode.Enabled = true;
             buttonResendOtpCode.Tag = ComponentActionStateType.Free;
             buttonResendOtpCode.FlatStyle = FlatStyle.Popup;
             buttonResendOtpCode.Text = LocalizationTools.FORM_LOGIN_TEXT_SEND_AGAIN;

@@ -54,7 +54,7 @@ namespace OutlookAddIn2.Tests
                 AddIn.WaitUntil(() => opened().Length == 1);
                 Assert.Equal("1 " + LocalizationTools.CONST_LINK_TO_GET_HELP, opened()[0]);
 
-                // The error dialog's mail to support carries the server's reply, quotes and all
+                // The error dialog's mail to support carries the server's reply, URL-encoded
                 Settings.Default.IsUserAllowedSendMailToTechnicalSupport = true;
                 DetailedMessageBox.STRING_SUPPORT_EMAIL = SupportMail;
                 var reply = "{\"RESULT_FAILURE\":\"Unknown tokenUUID\",\"ERROR_CODE\":401}";
@@ -65,7 +65,7 @@ namespace OutlookAddIn2.Tests
                 Dialogs.Answer(box, DialogResult.OK);
                 Assert.True(shown.Wait(10000));
                 Assert.StartsWith("1 mailto:" + SupportMail + "?subject=", opened()[1]);
-                Assert.EndsWith(reply, opened()[1]);
+                Assert.EndsWith(Uri.EscapeDataString(reply), opened()[1]);
 
                 // The login form's help and support links
                 AddIn.Ribbon("Logout", "ButtonLogoutFromCalendar");

@@ -27,6 +27,20 @@ namespace OutlookAddIn2.Tests
         [Fact]
         public void OneTimeCodeFromTheMailSignsIn()
         {
+            // Without any account address from Outlook the form still opens, with none chosen
+            var addresses = DataEmail.Value;
+            DataEmail.Value = new List<string>();
+            try
+            {
+                var empty = OpenLoginForm();
+                Assert.Equal(-1, AddIn.OnUi(() => Get<ComboBox>(empty, "comboBoxEmailName").SelectedIndex));
+                Dialogs.Answer(empty, DialogResult.Cancel);
+            }
+            finally
+            {
+                DataEmail.Value = addresses;
+            }
+
             var (form, code) = RequestCode();
 
             Dialogs.On(form, () => EnterCode(form, code));
@@ -60,6 +74,16 @@ namespace OutlookAddIn2.Tests
             Assert.False(LogIn.Value);
             Assert.True(string.IsNullOrEmpty(Settings.Default.defaultTokenUUID));
             Assert.False(form.IsDisposed);
+
+            // Once the code's time has run out, a new one can be asked for
+            var mails = Mails().Length;
+            Dialogs.On(form, () =>
+            {
+                typeof(FormLogin).GetField("_lifeTimeOtpCount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 1);
+                typeof(FormLogin).GetMethod("TimerOtpCodeLife_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                Get<Button>(form, "buttonResendOtpCode").PerformClick();
+            });
+            AddIn.WaitUntil(() => Mails().Length > mails);
         }
 
         [Fact]
