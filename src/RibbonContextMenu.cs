@@ -375,12 +375,14 @@ namespace OutlookAddIn2
                     rtb.SelectAll();
                     rtb.Paste();
                 }
+                browser.Dispose();
 
                 // Открываем форму DPA
                 using (FormDpa formDpa = new FormDpa())
                 {
                     // Установка опций формы 
                     formDpa.SetDpaText(rtb.Text);
+                    rtb.Dispose();
                     formDpa.SetDpaId(dpaRoot.id);
                     formDpa.SetLabelId(Properties.Settings.Default.defaultLabelId);
                     formDpa.ShowDialog();
@@ -616,12 +618,14 @@ namespace OutlookAddIn2
                     rtb.SelectAll();
                     rtb.Paste();
                 }
+                browser.Dispose();
 
                 // Открываем форму DPA
                 using (FormDpa formDpa = new FormDpa())
                 {
                     // Установка опций формы 
                     formDpa.SetDpaText(rtb.Text);
+                    rtb.Dispose();
                     formDpa.SetDpaId(dpaRoot.id);
                     formDpa.SetLabelId(Properties.Settings.Default.defaultLabelId);
                     formDpa.ShowDialog();
