@@ -61,12 +61,12 @@ namespace OutlookAddIn2
             if (response == null) response = string.Empty;
 
             string stringSupportContacts = string.Empty;
-            RestPost resp = new RestPost();
+            RestPost restPost = new RestPost();
             PostGetSuccessResponseOutlookPluginGetSupportContacts outlookPluginGetSupportContactsRoot = new PostGetSuccessResponseOutlookPluginGetSupportContacts();
-            PostFAILURERoot restoreRoot = new PostFAILURERoot();
+            PostFAILURERoot failResponse = new PostFAILURERoot();
             // Support contacts are fetched on every call, before the form is built. The result
             // goes into a static field that the link handler reads later.
-            resp.GetOutlookPluginGetSupportContacts(ref outlookPluginGetSupportContactsRoot, ref restoreRoot, ref stringSupportContacts);
+            restPost.GetOutlookPluginGetSupportContacts(ref outlookPluginGetSupportContactsRoot, ref failResponse, ref stringSupportContacts);
             STRING_SUPPORT_EMAIL = stringSupportContacts;
 
             //формируем форму
@@ -138,7 +138,7 @@ namespace OutlookAddIn2
         {
         }
 
-        private void Button1_Click(object sender, EventArgs e)
+        private void ButtonClose_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -204,7 +204,7 @@ namespace OutlookAddIn2
             buttonClose.TabIndex = 8;
             buttonClose.Text = "OK";
             buttonClose.UseVisualStyleBackColor = true;
-            buttonClose.Click += new EventHandler(Button1_Click);
+            buttonClose.Click += new EventHandler(ButtonClose_Click);
             // 
             // DetailedMessageBox
             // 

@@ -185,8 +185,8 @@ namespace OutlookAddIn2
         {
             try
             {
-                var version = typeof(ThisAddIn).Assembly;
-                var name = version.GetName();
+                var assembly = typeof(ThisAddIn).Assembly;
+                var name = assembly.GetName();
                 return name.Version.ToString();
             }
             catch (Exception)
@@ -618,7 +618,7 @@ namespace OutlookAddIn2
                 : Color.FromArgb(28, 104, 140);
         }
 
-        private async void ButtonPanelOtp_Click(object sender, EventArgs e)
+        private async void ButtonSendOtpCode_Click(object sender, EventArgs e)
         {
             var otpCode = textBoxOtp.Text.Trim();
             if (otpCode.Length < 4 || otpCode == string.Empty) return;
@@ -1033,7 +1033,7 @@ namespace OutlookAddIn2
             buttonSendOtpCode.Text = "Ввод OTP";
             buttonSendOtpCode.UseVisualStyleBackColor = false;
             buttonSendOtpCode.Visible = false;
-            buttonSendOtpCode.Click += ButtonPanelOtp_Click;
+            buttonSendOtpCode.Click += ButtonSendOtpCode_Click;
             // 
             // buttonResendOtpCode
             // 

@@ -182,7 +182,7 @@ namespace OutlookAddIn2
         public static string HTML_TEXT_BOOKING_DATE_TIME_FROM_TO;
 
         public static string LINK_LABEL_SEND_EMAIL_TEXT;
-        public static string FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_СHOOSE_EMAIL;
+        public static string FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_CHOOSE_EMAIL;
         public static string FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_NO_LINK_TO_SERVER;
         public static string FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_WAITING_FOR_REGISTRATION;
         public static string FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_USER_REGISTRATION_FAILURE;
@@ -263,7 +263,7 @@ namespace OutlookAddIn2
             languageDictionary.Add(new DictionaryItem() { NAME = "FORM_LOGIN_BUTTON_LOGIN_AGAIN_TEXT", RU = "Повторить запрос авторизации", ENG = "Repeat authorization request" });
             languageDictionary.Add(new DictionaryItem() { NAME = "buttonLogin", RU = "Продолжить", ENG = "Proceed" });
             languageDictionary.Add(new DictionaryItem() { NAME = "labelCheckIn", RU = "Авторизация в системе Smart Office", ENG = "Authorization in the Smart Office system" });
-            languageDictionary.Add(new DictionaryItem() { NAME = "labelMessageFromAddonAnswerСhooseEmail", RU = "Выберите emal для прохождения регистрации", ENG = "Select email to login" });
+            languageDictionary.Add(new DictionaryItem() { NAME = "labelMessageFromAddonAnswerChooseEmail", RU = "Выберите emal для прохождения регистрации", ENG = "Select email to login" });
             languageDictionary.Add(new DictionaryItem() { NAME = "labelMessageFromAddonAnswerNoLinkToServer", RU = "Нет ссылки на сервер", ENG = "Server name required" });
             languageDictionary.Add(new DictionaryItem() { NAME = "labelMessageFromAddonAnswerWaitingForRegistration", RU = "Ожидаем код авторизации на выбранный адрес электронной почты ", ENG = "Waiting for the authorization code to the selected email address" });
             languageDictionary.Add(new DictionaryItem() { NAME = "labelMessageFromAddonAnswerUserRegistrationFailure", RU = "Отказ регистрации пользователя", ENG = "User registration denied" });
@@ -379,8 +379,8 @@ namespace OutlookAddIn2
             // *** ***
             // STRING
             // *** ***
-            FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_СHOOSE_EMAIL =
-                FindStringInDictionary(languageDictionary, "labelMessageFromAddonAnswerСhooseEmail", Language.Ru);
+            FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_CHOOSE_EMAIL =
+                FindStringInDictionary(languageDictionary, "labelMessageFromAddonAnswerChooseEmail", Language.Ru);
             // From here on, every field is looked up with the Russian flag. The ENG values in the
             // table are therefore not used by these fields, though they stay in the returned list.
             FORM_LOGIN_LABEL_TEXT_MESSAGE_FROM_ADDON_ANSWER_NO_LINK_TO_SERVER =
@@ -564,11 +564,11 @@ namespace OutlookAddIn2
             // List.Find returns the first item whose NAME matches, so if a name were added twice,
             // the later entry would never be reached. The match is exact and case-sensitive, and
             // it calls Equals on each item's NAME, so an item with a null NAME would throw here.
-            DictionaryItem dictionary = languageDictionary.Find(dictionaryItem => dictionaryItem.NAME.Equals(name));
-            if (dictionary != null) {
+            DictionaryItem item = languageDictionary.Find(dictionaryItem => dictionaryItem.NAME.Equals(name));
+            if (item != null) {
                 // The stored text is returned as is, so entries with empty RU or ENG values come
                 // back as empty strings, not as the fallback text.
-                return isRu ? dictionary.RU : dictionary.ENG;
+                return isRu ? item.RU : item.ENG;
             }
             // A missing key gives this literal text rather than null. Callers therefore never get
             // null from this method, but a misspelled key shows this text in the interface instead

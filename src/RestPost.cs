@@ -324,7 +324,7 @@ namespace OutlookAddIn2
             //содание запроса
             HttpWebRequest request = new RequestHeader().NewRequestNoHeadersAuthorization(uri, "POST");
             //тело запроса
-            var responceCheckAuthUserCode = new BodyCheckAuthUserCode()
+            var bodyCheckAuthUserCode = new BodyCheckAuthUserCode()
             {
                 authKeyType = "EMAIL",
                 authKey = Settings.Default.defaultMail.ToLower(),
@@ -334,7 +334,7 @@ namespace OutlookAddIn2
             };
 
             // создаем Json
-            var jsonString = JsonConvert.SerializeObject(responceCheckAuthUserCode);
+            var jsonString = JsonConvert.SerializeObject(bodyCheckAuthUserCode);
             // The byte count equals the character count only because ASCII encoding yields one
             // byte per character. This body includes the stored e-mail and the typed code.
             request.ContentLength = jsonString.Length;
@@ -373,24 +373,24 @@ namespace OutlookAddIn2
                 var javaScriptSerializer = new JavaScriptSerializer();
                 // This is a separate type from PostGetSuccessResponse; only this call reads uuid
                 // and labelId.
-                ResponceCheckAuthUserCode obj;
+                ResponceCheckAuthUserCode responseCheckAuthUserCode;
                 try {
                     // Parse errors surface as a message-only WebException through the catch below.
-                    obj = javaScriptSerializer.Deserialize<ResponceCheckAuthUserCode>(readerString);
+                    responseCheckAuthUserCode = javaScriptSerializer.Deserialize<ResponceCheckAuthUserCode>(readerString);
                 }
                 catch(Exception)  {
                     throw new WebException(LocalizationTools.ErrorStringJsonDeserializeError);
                 }
 
                 //если в ответе нет uuid или labelId значит ошибка
-                if (obj == null || obj.uuid == null || obj.labelId == 0 || String.IsNullOrEmpty(obj.uuid.Trim()))
+                if (responseCheckAuthUserCode == null || responseCheckAuthUserCode.uuid == null || responseCheckAuthUserCode.labelId == 0 || String.IsNullOrEmpty(responseCheckAuthUserCode.uuid.Trim()))
                     throw new WebException(ResponceCheckAuthUserCodeError);
                 //заполняем Settings
-                Settings.Default.defaultLabelId = obj.labelId;
+                Settings.Default.defaultLabelId = responseCheckAuthUserCode.labelId;
                 // The settings are written only after every check above passes, so a rejected
                 // reply never overwrites a previously stored token. A labelId of 0 counts as
                 // missing.
-                Settings.Default.defaultTokenUUID = obj.uuid;
+                Settings.Default.defaultTokenUUID = responseCheckAuthUserCode.uuid;
                 // This flag together with the stored token is what marks the session as signed in
                 // for later runs.
                 Settings.Default.isLoginByDefaultTokenUUID = true;
@@ -2038,11 +2038,11 @@ namespace OutlookAddIn2
         }
 
         /// <summary>
-        /// Fetches the address for an appointment. The attendeeId argument is sent as
-        /// appointmentV2Id. The DPA quality rule matches the workplace and parking versions.
+        /// Fetches the address for an appointment by its appointmentV2Id. The DPA quality rule
+        /// matches the workplace and parking versions.
         /// </summary>
         public void GetOutlookPluginAddressByAppointmentV2Id(ref PostGetSuccessResponse successResponse, ref PostFAILURERoot failResponse, ref string response,
-            ref FoundAdressRoomReservationRoot foundAddressReservation, string attendeeId,ref bool errorInRest)
+            ref FoundAdressRoomReservationRoot foundAddressReservation, string appointmentV2Id,ref bool errorInRest)
         {
             //инициализация Url-адресса
             var uri = new Uri(Settings.Default.defaultUrlServer + "rest/outlookPluginGetAddressByAppointmentV2Id/");
@@ -2052,7 +2052,7 @@ namespace OutlookAddIn2
             var bodyGetOutlookPluginAddressByAppointmentV2Id = new BodyGetOutlookPluginAddressByAppointmentV2Id()
             {
                 tokenUUID = Settings.Default.defaultTokenUUID,
-                appointmentV2Id = attendeeId
+                appointmentV2Id = appointmentV2Id
             };
 
             // создаем Json

@@ -15,9 +15,9 @@ namespace OutlookAddIn2
         private Office.IRibbonUI _ribbon;
 
         // Закрытие формы
-        public static void Close_form(Form abc)
+        public static void Close_form(Form form)
         {
-            abc.Dispose(); // при закрытии вызывается деструктор - диспозе убивет класс
+            form.Dispose(); // при закрытии вызывается деструктор - диспозе убивет класс
             System.GC.Collect(System.GC.MaxGeneration, GCCollectionMode.Forced);
             System.GC.GetTotalMemory(true);
         }
@@ -338,9 +338,9 @@ namespace OutlookAddIn2
 
             RestPost restPost = new RestPost();
             PostGetSuccessResponse successResponse = new PostGetSuccessResponse();
-            bool TOKEN_UUID_IS_VALID = false;
+            bool errorInRest = false;
 
-            restPost.GetOutlookPluginAddressByWorkplaceReservationId(ref successResponse, ref failResponse, ref postJson, ref founded, id, ref TOKEN_UUID_IS_VALID);
+            restPost.GetOutlookPluginAddressByWorkplaceReservationId(ref successResponse, ref failResponse, ref postJson, ref founded, id, ref errorInRest);
 
             return founded;
         }
@@ -409,9 +409,9 @@ namespace OutlookAddIn2
                 RestPost restPost = new RestPost();
                 PostGetSuccessResponse successResponse = new PostGetSuccessResponse();
                 PostFAILURERoot failureResponse = new PostFAILURERoot();
-                bool TOKEN_UUID_IS_VALID = false;
+                bool errorInRest = false;
 
-                restPost.GetWorkplaceReservations(ref successResponse, ref failureResponse, ref postJson, ref workplaceReservationRoot, ref TOKEN_UUID_IS_VALID);
+                restPost.GetWorkplaceReservations(ref successResponse, ref failureResponse, ref postJson, ref workplaceReservationRoot, ref errorInRest);
 
                 PostFAILURERoot failResponse = new PostFAILURERoot();
 
@@ -419,7 +419,7 @@ namespace OutlookAddIn2
                 // Проверяем ответ сервера и отображаем на календаре результат
                 try
                 {
-                    if (workplaceReservationRoot?.reservations != null && workplaceReservationRoot.reservations.Count > 0 && TOKEN_UUID_IS_VALID == false)
+                    if (workplaceReservationRoot?.reservations != null && workplaceReservationRoot.reservations.Count > 0 && errorInRest == false)
                     {
                         OutlookAppointmentDaemon oad = new OutlookAppointmentDaemon();
                         foreach (WorkplacesReservationData wrd in workplaceReservationRoot.reservations)
@@ -867,15 +867,15 @@ namespace OutlookAddIn2
         private PostGetSuccessResponse ChangeWorkplaceReservationsDateTime(int workplaceReservationId, int workplaceId, DateTime dateTimePickerChangeFrom, DateTime dateTimePickerChangeTo)
         {
             // Подгототовка к POST запросу на измение бронирования
-            string postJson = dateTimePickerChangeFrom.ToString("yyyy-MM-dd HH:mm:ss.fff zzz").Remove(27, 1);
-            string postJson2 = dateTimePickerChangeTo.ToString("yyyy-MM-dd HH:mm:ss.fff zzz").Remove(27, 1);
-            string postJson3 = string.Empty;
+            string dateFrom = dateTimePickerChangeFrom.ToString("yyyy-MM-dd HH:mm:ss.fff zzz").Remove(27, 1);
+            string dateTo = dateTimePickerChangeTo.ToString("yyyy-MM-dd HH:mm:ss.fff zzz").Remove(27, 1);
+            string response = string.Empty;
 
             RestPost restPost = new RestPost();
             PostGetSuccessResponse successResponse = new PostGetSuccessResponse();
             PostFAILURERoot failureResponse = new PostFAILURERoot();
 
-            restPost.ChangeWorkplaceReservation(ref successResponse, ref failureResponse, ref postJson3, ref workplaceReservationId, ref workplaceId, ref postJson, ref postJson2);
+            restPost.ChangeWorkplaceReservation(ref successResponse, ref failureResponse, ref response, ref workplaceReservationId, ref workplaceId, ref dateFrom, ref dateTo);
 
             return successResponse;
         }

@@ -56,13 +56,13 @@ namespace OutlookAddIn2
 					}
 					else
 					{
-						var temp = MessageBox.Show(
+						var questionChange = MessageBox.Show(
 							LocalizationTools.MESSAGE_BOX_BODY_TEXT_QUESTION_CHANGE_RESERVATION_TIME,
 							LocalizationTools.MESSAGE_BOX_SUBJECT_NOTIFICATION,
 							System.Windows.Forms.MessageBoxButtons.YesNo,
 							System.Windows.Forms.MessageBoxIcon.Question);
 
-						if (temp == DialogResult.Yes)
+						if (questionChange == DialogResult.Yes)
 						{
 							var successResponse = new PostGetSuccessResponse();
 							var failResponse = new PostFAILURERoot();

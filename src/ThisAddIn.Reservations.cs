@@ -279,10 +279,10 @@ namespace OutlookAddIn2
 		}
 
 		private static void SetTestConnectionAndLoginFor(
-			string tokenUuid, string urlServer, bool isBl)
+			string tokenUuid, string urlServer, bool isLoginByDefaultToken)
 		{
-			// Nothing is saved and the login state is unchanged unless isBl is true.
-			if (isBl)
+			// Nothing is saved and the login state is unchanged unless isLoginByDefaultToken is true.
+			if (isLoginByDefaultToken)
 			{
 				Properties.Settings.Default.defaultUrlServer = urlServer;
 				Properties.Settings.Default.defaultTokenUUID = tokenUuid;
