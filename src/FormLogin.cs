@@ -130,7 +130,7 @@ namespace OutlookAddIn2
         /// </summary>
         public FormLogin(Microsoft.Office.Core.IRibbonUI ribbon)
         {
-            _ribbon = ribbon ?? null;
+            _ribbon = ribbon;
             InitializeComponent();
 
             LogIn.Debug = GetBoolFromAppSettingsByKey(StringAppSettingsIsDebug);

@@ -70,7 +70,7 @@ namespace OutlookAddIn2
                     throw new WebException(((int)httpWebResponse.StatusCode).ToString());
                 //если потмо ответа пуст, то ошибка
                 if (responseStream == null)
-                    throw new WebException("httpWebResponse.GetResponseStream() is null");
+                    throw new WebException(HttpWebResponseGetResponseStreamIsnull);
 
                 //читаем ответ
                 var reader = new System.IO.StreamReader(responseStream);
@@ -156,8 +156,7 @@ namespace OutlookAddIn2
 
 
         /// <summary>
-        /// This is shared as the message text for a missing response stream. GetTokenByEmail spells
-        /// the same literal out inline.
+        /// This is shared as the message text for a missing response stream.
         /// </summary>
         private const string HttpWebResponseGetResponseStreamIsnull =
             "httpWebResponse.GetResponseStream() is null";
@@ -1531,11 +1530,10 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields only the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // This second serializer reads the same text into the reservation model.
-                    var foundWorkplacesReservationse = new JavaScriptSerializer();
+                    // The same text is read into the reservation model.
                     // On a JSON "null" reply both outputs become null without an exception.
                     foundWorkplacesReservations =
-                        foundWorkplacesReservationse.Deserialize<WorkplacesReservationRoot>(response);
+                        javaScriptSerializer.Deserialize<WorkplacesReservationRoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below, which also sets errorInRest.
@@ -1677,12 +1675,10 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The variable name is reused from the workplace version, but it feeds
-                    // ObjectsReservationRoot.
-                    var foundWorkplacesReservationse = new JavaScriptSerializer();
+                    // The same text is read into ObjectsReservationRoot.
                     // On a JSON "null" reply both outputs become null.
                     foundObjectsReservations =
-                        foundWorkplacesReservationse.Deserialize<ObjectsReservationRoot>(response);
+                        javaScriptSerializer.Deserialize<ObjectsReservationRoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.
@@ -1817,11 +1813,10 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The name is reused, but this parse fills the address model.
-                    var foundWorkplacesReservationse = new JavaScriptSerializer();
+                    // This parse fills the address model.
                     // On a JSON "null" reply both outputs become null.
                     foundAddressWorkplaceReservation =
-                        foundWorkplacesReservationse.Deserialize<FoundAdressWorkplacesReservationRoot>(response);
+                        javaScriptSerializer.Deserialize<FoundAdressWorkplacesReservationRoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.
@@ -1958,11 +1953,10 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The name is reused, but this parse fills the parking address model.
-                    var foundWorkplacesReservationse = new JavaScriptSerializer();
+                    // This parse fills the parking address model.
                     // On a JSON "null" reply both outputs become null.
                     foundAddressReservation =
-                        foundWorkplacesReservationse.Deserialize<FoundAdressParkingLotReservationRoot>(response);
+                        javaScriptSerializer.Deserialize<FoundAdressParkingLotReservationRoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.
@@ -2093,11 +2087,10 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The name is reused, but this parse fills the room address model.
-                    var foundWorkplacesReservationse = new JavaScriptSerializer();
+                    // This parse fills the room address model.
                     // On a JSON "null" reply both outputs become null.
                     foundAddressReservation =
-                        foundWorkplacesReservationse.Deserialize<FoundAdressRoomReservationRoot>(response);
+                        javaScriptSerializer.Deserialize<FoundAdressRoomReservationRoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.
@@ -2219,10 +2212,9 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The second serializer fills the DPA model from the same text.
-                    var dpaa = new JavaScriptSerializer();
+                    // The same text fills the DPA model.
                     // On a JSON "null" reply dpa becomes null.
-                    dpa = dpaa.Deserialize<DPARoot>(response);
+                    dpa = javaScriptSerializer.Deserialize<DPARoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.
@@ -2466,10 +2458,9 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The name is reused, but this parse fills the available-objects model.
-                    var dpaa = new JavaScriptSerializer();
+                    // This parse fills the available-objects model.
                     // On a JSON "null" reply bookingObjects becomes null.
-                    bookingObjects = dpaa.Deserialize<AvailableObjectForBookingRoot>(response);
+                    bookingObjects = javaScriptSerializer.Deserialize<AvailableObjectForBookingRoot>(response);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.
@@ -2813,10 +2804,9 @@ namespace OutlookAddIn2
                     var javaScriptSerializer = new JavaScriptSerializer();
                     // This parse yields the common result fields.
                     successResponse = javaScriptSerializer.Deserialize<PostGetSuccessResponse>(readerString);
-                    // The name is reused, but this parse fills the tags model.
-                    var floorMapData = new JavaScriptSerializer();
+                    // This parse fills the tags model.
                     // On a JSON "null" reply tags becomes null.
-                    tags = floorMapData.Deserialize<TagsRoot>(readerString);
+                    tags = javaScriptSerializer.Deserialize<TagsRoot>(readerString);
                 }
                 catch(Exception)  {
                     // Reported through the fallback below.

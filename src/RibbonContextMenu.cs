@@ -236,7 +236,6 @@ namespace OutlookAddIn2
                         Outlook.AppointmentItem selectedItemOutlook = selectedItem as Outlook.AppointmentItem;
                         if (!string.IsNullOrEmpty(selectedItemOutlook?.BillingInformation))
                         {
-                            JavaScriptSerializer JSerializer = new JavaScriptSerializer();
                             // Выводим сообщение о невозможности создания бронирования из системной брони
                             MessageBox.Show(LocalizationTools.MESSAGE_BOX_BODY_TEXT_APPOINTMENT_CONNECTED_TO_RESERVATION);
                         }
@@ -282,7 +281,7 @@ namespace OutlookAddIn2
                         return;
                     if (view.ViewType != Outlook.OlViewType.olCalendarView)
                         return;
-                    Outlook.CalendarView calendarView = (Object)view as Outlook.CalendarView;
+                    Outlook.CalendarView calendarView = view as Outlook.CalendarView;
                     if (calendarView == null)
                         return;
                     DateTime DTStart = calendarView.SelectedStartTime;

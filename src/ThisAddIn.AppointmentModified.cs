@@ -41,7 +41,6 @@ namespace OutlookAddIn2
 					if (_apptIdChangedByServer.Contains(appointment.id))
 					{
 						_apptIdChangedByServer.Remove(appointment.id);
-						var ser = new JavaScriptSerializer();
 						var appointmentInfo = new AppointmentInfo()
 						{
 							subject = LocalizationTools.CONST_STRING_SMART_OFFICE,
@@ -50,7 +49,7 @@ namespace OutlookAddIn2
 							dateTo = e.Value.End,
 							typeBookingObject = objectType
 						};
-						var billingInfoJson = ser.Serialize(appointmentInfo);
+						var billingInfoJson = serializer.Serialize(appointmentInfo);
 						e.Value.BillingInformation = billingInfoJson;
 						e.Value.Save();
 					}
@@ -125,7 +124,6 @@ namespace OutlookAddIn2
 							}
 							else
 							{
-								var serializer2 = new JavaScriptSerializer();
 								var appointmentInfo = new AppointmentInfo()
 								{
 									subject = LocalizationTools.CONST_STRING_SMART_OFFICE,
@@ -136,7 +134,7 @@ namespace OutlookAddIn2
 								};
 								// The stored times change only after the server confirms, so they
 								// keep matching the server.
-								var billingInfoJson = serializer2.Serialize(appointmentInfo);
+								var billingInfoJson = serializer.Serialize(appointmentInfo);
 								e.Value.BillingInformation = billingInfoJson;
 								e.Value.Save();
 
