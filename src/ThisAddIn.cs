@@ -146,20 +146,20 @@ namespace OutlookAddIn2
 									 typeBookingObject))
 									continue;
 
-								var response2 = string.Empty;
-								var restPost2 = new RestPost();
-								var successResponse2 = new PostGetSuccessResponse();
-								var failResponse2 = new PostFAILURERoot();
-								var errorInRest2 = false;
+								var response = string.Empty;
+								var restPost = new RestPost();
+								var successResponse = new PostGetSuccessResponse();
+								var failResponse = new PostFAILURERoot();
+								var errorInRest = false;
 								await Task.Run(
-									() => restPost2.GetOutlookPluginAddressByWorkplaceReservationId(
-										 ref successResponse2,
-										 ref failResponse2,
-										 ref response2,
+									() => restPost.GetOutlookPluginAddressByWorkplaceReservationId(
+										 ref successResponse,
+										 ref failResponse,
+										 ref response,
 										 ref foundWorkplaceAddress,
-										 workplaceReservation.id, ref errorInRest2));
-								if (errorInRest2) continue;
-								if (successResponse2?.RESULT_SUCCESS == null || !successResponse2.RESULT_SUCCESS.Equals(LocalizationTools.CONST_STRING_OK))
+										 workplaceReservation.id, ref errorInRest));
+								if (errorInRest) continue;
+								if (successResponse?.RESULT_SUCCESS == null || !successResponse.RESULT_SUCCESS.Equals(LocalizationTools.CONST_STRING_OK))
 									continue;
 
 								var appointmentSubject = LocalizationTools.APPOINTMENT_SUBJECT_WORKPLACE_RESERVATION;
@@ -171,9 +171,8 @@ namespace OutlookAddIn2
 									foundWorkplaceAddress.addressReservationWorkplaces.floor + LocalizationTools.CommaSeparator +
 									foundWorkplaceAddress.addressReservationWorkplaces.workplace;
 
-								var appOutlook = new OutlookAppointmentDaemon();
 								var appointmentBody = LocalizationTools.APPOINTMENT_BODY_TEXT_INFORMS_YOU_HAVE_RESERVATION + appointmentLocation;
-								appOutlook.AddAppointmentToOutlook(
+								app.AddAppointmentToOutlook(
 									appointmentSubject,
 									appointmentBody,
 									false,
@@ -208,21 +207,21 @@ namespace OutlookAddIn2
 									 TypeBookingObject.ParkingLot))
 									continue;
 
-								var response2 = string.Empty;
-								var restPost2 = new RestPost();
-								var successResponse2 = new PostGetSuccessResponse();
-								var failResponse2 = new PostFAILURERoot();
-								var errorInRest2 = false;
+								var response = string.Empty;
+								var restPost = new RestPost();
+								var successResponse = new PostGetSuccessResponse();
+								var failResponse = new PostFAILURERoot();
+								var errorInRest = false;
 								await Task.Run(
-									() => restPost2.GetOutlookPluginAddressByParkingLotReservationId(
-										ref successResponse2,
-										ref failResponse2,
-										ref response2,
+									() => restPost.GetOutlookPluginAddressByParkingLotReservationId(
+										ref successResponse,
+										ref failResponse,
+										ref response,
 										ref foundParkingLotAddress,
-										parkingLotReservation.id, ref errorInRest2));
+										parkingLotReservation.id, ref errorInRest));
 
-								if (errorInRest2) continue;
-								if (successResponse2?.RESULT_SUCCESS == null || !successResponse2.RESULT_SUCCESS.Equals(LocalizationTools.CONST_STRING_OK))
+								if (errorInRest) continue;
+								if (successResponse?.RESULT_SUCCESS == null || !successResponse.RESULT_SUCCESS.Equals(LocalizationTools.CONST_STRING_OK))
 									continue;
 
 								var appointmentSubject = LocalizationTools.APPOINTMENT_SUBJECT_PARKING_LOT_RESERVATION;
@@ -232,10 +231,9 @@ namespace OutlookAddIn2
 									foundParkingLotAddress.addressReservationParkingLot.floor + LocalizationTools.CommaSeparator +
 									foundParkingLotAddress.addressReservationParkingLot.parkingLot;
 
-								var appOutlook = new OutlookAppointmentDaemon();
 								var appointmentBody = LocalizationTools.APPOINTMENT_BODY_TEXT_INFORMS_YOU_HAVE_RESERVATION + appointmentLocation;
 
-								appOutlook.AddAppointmentToOutlook(
+								app.AddAppointmentToOutlook(
 									appointmentSubject,
 									appointmentBody,
 									false,
@@ -269,21 +267,21 @@ namespace OutlookAddIn2
 									 TypeBookingObject.Room))
 									continue;
 
-								var response2 = string.Empty;
-								var restPost2 = new RestPost();
-								var successResponse2 = new PostGetSuccessResponse();
-								var failResponse2 = new PostFAILURERoot();
-								var errorInRest2 = false;
+								var response = string.Empty;
+								var restPost = new RestPost();
+								var successResponse = new PostGetSuccessResponse();
+								var failResponse = new PostFAILURERoot();
+								var errorInRest = false;
 								await Task.Run(
-									() => restPost2.GetOutlookPluginAddressByAppointmentV2Id(
-										ref successResponse2,
-										ref failResponse2,
-										ref response2,
+									() => restPost.GetOutlookPluginAddressByAppointmentV2Id(
+										ref successResponse,
+										ref failResponse,
+										ref response,
 										ref foundRoomAddress,
-										appointmentV2.id, ref errorInRest2));
+										appointmentV2.id, ref errorInRest));
 								
-								if (errorInRest2) continue;
-								if (successResponse2?.RESULT_SUCCESS == null || !successResponse2.RESULT_SUCCESS.Equals(LocalizationTools.CONST_STRING_OK))
+								if (errorInRest) continue;
+								if (successResponse?.RESULT_SUCCESS == null || !successResponse.RESULT_SUCCESS.Equals(LocalizationTools.CONST_STRING_OK))
 									continue;
 
 								var appointmentSubject = LocalizationTools.APPOINTMENT_SUBJECT_ROOM_RESERVATION;
@@ -293,9 +291,8 @@ namespace OutlookAddIn2
 									foundRoomAddress.addressReservationRoom.floor + LocalizationTools.CommaSeparator +
 									foundRoomAddress.addressReservationRoom.room;
 
-								var appOutlook = new OutlookAppointmentDaemon();
 								var appointmentBody = LocalizationTools.APPOINTMENT_BODY_TEXT_INFORMS_YOU_HAVE_RESERVATION + appointmentLocation;
-								appOutlook.AddAppointmentToOutlook(
+								app.AddAppointmentToOutlook(
 									appointmentSubject,
 									appointmentBody,
 									false,
